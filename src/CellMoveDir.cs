@@ -1,0 +1,8 @@
+public enum CellMoveDir
+{
+    NULL,
+    Top,
+    Bottom,
+    Left,
+    Right
+}

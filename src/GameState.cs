@@ -1,0 +1,7 @@
+public enum GameState
+{
+    GameState_mainUI,
+    GameState_selPassUI,
+    GameState_playUI,
+    GameState_resultUI
+}

@@ -1,0 +1,7 @@
+public enum SoundType
+{
+    SoundType_cell,
+    SoundType_btn,
+    SoundType_refresh,
+    SoundType_bgm
+}
