@@ -60,22 +60,23 @@ namespace UnityEngine
     public static class PlayerPrefs
     {
         static readonly string path = Path.Combine(System.AppContext.BaseDirectory, "PlayerPrefs.txt");
+        static Dictionary<string, int> values;
 
-        static Dictionary<string, int> Read() => File.Exists(path)
+        static Dictionary<string, int> Values() => values ??= File.Exists(path)
             ? File.ReadAllLines(path).Select(line => line.Split('=')).ToDictionary(kv => kv[0], kv => int.Parse(kv[1]))
             : new Dictionary<string, int>();
 
-        public static int GetInt(string key, int defaultValue) => Read().TryGetValue(key, out int value) ? value : defaultValue;
+        public static int GetInt(string key, int defaultValue) => Values().TryGetValue(key, out int value) ? value : defaultValue;
 
         public static void SetInt(string key, int value)
         {
-            Dictionary<string, int> values = Read();
-            values[key] = value;
+            Values()[key] = value;
             File.WriteAllLines(path, values.Select(kv => kv.Key + "=" + kv.Value));
         }
 
         public static void DeleteAll()
         {
+            values = null;
             File.Delete(path);
         }
     }
