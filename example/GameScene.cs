@@ -149,6 +149,12 @@ public class GameScene
         return button;
     }
 
+    /// <summary>The six panels, in the order Game names them.</summary>
+    public Component[] Panels => new Component[] { MainUI, SelPassUI, PlayUI, ResultUI, HelpUI, BgHandleUI };
+
+    /// <summary>The board's cells in use; the pool keeps the others.</summary>
+    public List<BgGridCell> BoardCells() => Cells<BgGridCell>(BgGrid.transform).FindAll(c => c.IsUse);
+
     public static List<T> Cells<T>(Transform parent)
     {
         var cells = new List<T>();
@@ -187,7 +193,7 @@ public class GameScene
     /// </summary>
     public bool Swipe(int row, int col, CellMoveDir dir, float cells = 0.8f)
     {
-        BgGridCell cell = Cells<BgGridCell>(BgGrid.transform).Find(c => c.IsUse && c.Row == row && c.Col == col);
+        BgGridCell cell = BoardCells().Find(c => c.Row == row && c.Col == col);
         if (!cell || !PlayUI.gameObject.activeSelf)
         {
             return false;

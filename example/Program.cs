@@ -57,8 +57,7 @@ public static class Program
     public static string Describe(GameScene s)
     {
         var o = new System.Text.StringBuilder();
-        var panels = new Component[] { s.MainUI, s.SelPassUI, s.PlayUI, s.ResultUI, s.HelpUI, s.BgHandleUI };
-        o.AppendLine("shown: " + string.Join(", ", panels.Where(p => p.gameObject.activeSelf).Select(p => p.gameObject.name)));
+        o.AppendLine("shown: " + string.Join(", ", s.Panels.Where(p => p.gameObject.activeSelf).Select(p => p.gameObject.name)));
         if (s.SelPassUI.gameObject.activeSelf)
         {
             List<PassCell> open = GameScene.Cells<PassCell>(s.Scroll.content).Where(c => c.gameObject.activeSelf && c.IsOpen).ToList();
@@ -72,7 +71,7 @@ public static class Program
             {
                 o.AppendLine("hint: " + s.HintText.text);
             }
-            List<BgGridCell> cells = GameScene.Cells<BgGridCell>(s.BgGrid.transform).Where(c => c.IsUse).ToList();
+            List<BgGridCell> cells = s.BoardCells();
             List<MoveCell> pieces = GameScene.Cells<MoveCell>(s.BgGrid.transform);
             o.AppendLine("board ([ ] a target, a number a piece and its steps left, . an empty cell):");
             for (int row = 0; cells.Any(c => c.Row == row); row++)

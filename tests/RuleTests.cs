@@ -73,12 +73,10 @@ public class RuleTests : SceneTest
     public void Next_opens_the_rate_panel_at_15_25_and_so_on_below_100()
     {
         Start();
-        Game.Instance.PlayPass(20);
-        Game.Instance.WinEvent();
+        WinAt(20);
         Scene.Click("Next");
         Assert.Equal(21, Game.Instance.PassId);
-        Game.Instance.PlayPass(25);
-        Game.Instance.WinEvent();
+        WinAt(25);
         Scene.ResultUI.NextClick();
         Frames(2.9f);
         Assert.True(Scene.RatePanel.activeSelf);
@@ -92,8 +90,7 @@ public class RuleTests : SceneTest
         Scene.Click("Next");
         Assert.Equal(26, Game.Instance.PassId);
 
-        Game.Instance.PlayPass(15);
-        Game.Instance.WinEvent();
+        WinAt(15);
         Scene.Click("Next");
         Scene.Click("Watch ad");
         Assert.Equal(1, Logged("to its end: reward-slot-pass"));
@@ -108,17 +105,14 @@ public class RuleTests : SceneTest
     public void From_100_on_Next_plays_the_full_screen_ad_on_multiples_of_5_and_stays_at_166()
     {
         Start();
-        Game.Instance.PlayPass(101);
-        Game.Instance.WinEvent();
+        WinAt(101);
         Scene.Click("Next");
         Assert.Equal(0, Logged("to its end: fullscreen-slot"));
-        Game.Instance.PlayPass(105);
-        Game.Instance.WinEvent();
+        WinAt(105);
         Scene.Click("Next");
         Assert.Equal(1, Logged("to its end: fullscreen-slot"));
         Assert.Equal(106, Game.Instance.PassId);
-        Game.Instance.PlayPass(166);
-        Game.Instance.WinEvent();
+        WinAt(166);
         Assert.False(Scene.NextButton.gameObject.activeSelf);
         Scene.ResultUI.NextClick();
         Scene.RunFrames();

@@ -54,10 +54,16 @@ public abstract class SceneTest : IDisposable
     protected string Pieces() => string.Join(" ", GameScene.Cells<MoveCell>(Scene.BgGrid.transform)
         .OrderBy(p => p.Row).ThenBy(p => p.Col).Select(p => $"{p.Row},{p.Col}:{p.Step}"));
 
-    protected List<BgGridCell> BoardCells() => GameScene.Cells<BgGridCell>(Scene.BgGrid.transform).Where(c => c.IsUse).ToList();
+    protected List<BgGridCell> BoardCells() => Scene.BoardCells();
 
-    protected string[] Shown() => new Component[] { Scene.MainUI, Scene.SelPassUI, Scene.PlayUI, Scene.ResultUI, Scene.HelpUI, Scene.BgHandleUI }
-        .Where(p => p.gameObject.activeSelf).Select(p => p.gameObject.name).ToArray();
+    protected string[] Shown() => Scene.Panels.Where(p => p.gameObject.activeSelf).Select(p => p.gameObject.name).ToArray();
+
+    /// <summary>Opens the result screen of a level as BgGrid does on a win.</summary>
+    protected static void WinAt(int level)
+    {
+        Game.Instance.PlayPass(level);
+        Game.Instance.WinEvent();
+    }
 
     protected int Logged(string text) => Log.ToString().Split('\n').Count(line => line.Contains(text));
 
