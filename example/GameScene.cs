@@ -189,9 +189,10 @@ public class GameScene
 
     /// <summary>
     /// Drags the piece on a cell as a finger does: Began on it, Moved most of a cell (or the cells
-    /// given) towards Top, Bottom, Left or Right, Ended; one frame each.
+    /// given) towards Top, Bottom, Left or Right, Ended; one frame each. The finger lands on the
+    /// cell's centre, or the given cells away from it.
     /// </summary>
-    public bool Swipe(int row, int col, CellMoveDir dir, float cells = 0.8f)
+    public bool Swipe(int row, int col, CellMoveDir dir, float cells = 0.8f, Vector2 from = default)
     {
         BgGridCell cell = BoardCells().Find(c => c.Row == row && c.Col == col);
         if (!cell || !PlayUI.gameObject.activeSelf)
@@ -200,7 +201,7 @@ public class GameScene
         }
         var rect = cell.GetComponent<RectTransform>();
         float size = rect.sizeDelta.x;
-        Vector2 start = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f) + rect.anchoredPosition + new Vector2(size * 0.5f, -size * 0.5f);
+        Vector2 start = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f) + rect.anchoredPosition + new Vector2(size * 0.5f, -size * 0.5f) + from * size;
         Vector2 step = dir == CellMoveDir.Top ? new Vector2(0, 1) : dir == CellMoveDir.Bottom ? new Vector2(0, -1)
             : dir == CellMoveDir.Left ? new Vector2(-1, 0) : new Vector2(1, 0);
         Vector2 end = start + step * (size * cells);

@@ -903,7 +903,7 @@ public class BgGrid : MonoBehaviour
 
                 // Subtracting the initial offset keeps the piece from jumping under the finger.
                 Vector2 v = new Vector2(touchPos.x - w * 0.5f, touchPos.y - h * 0.5f) - touchBeginOffset;
-                curMoveDir = GetCellMoveDir(v, touchBeginPos);
+                curMoveDir = GetCellMoveDir(v, touchBeginPos - touchBeginOffset);
 
 
 

@@ -87,6 +87,8 @@ public class JobTests : SceneTest
         Scene.Swipe(2, 2, CellMoveDir.Left);
         Assert.Equal("2,0:3 2,1:1 2,3:2", Pieces());
         Assert.Equal(1, Logged("play sound: sound/click"));
+        Scene.Swipe(2, 3, CellMoveDir.Left, cells: 0.4f, from: new Vector2(0, 0.45f));
+        Assert.Equal("2,0:3 2,1:1 2,2:1", Pieces());
     }
 
     [Fact]
