@@ -15,7 +15,6 @@ public class AdsManager : MonoBehaviour
     private AdsCellInfo csjRewardVideo3;
     [SerializeField]
     public Text information;
-    static TweenCallback dr;
 
     public AdsManager()
     {

@@ -52,9 +52,7 @@ public class BgGrid : MonoBehaviour
         // pixels.
         float topUIHight = 400 * curScale;
         float downUIHight = 250 * curScale;
-       
 
-        GameMode mode = Game.Instance.GameMode;
 
         gridCellRow = curRandInfo.maxRow;
         gridCellCol = curRandInfo.maxCol;
@@ -73,12 +71,9 @@ public class BgGrid : MonoBehaviour
         float gridHight = Mathf.Min(gridWidth,hightScreern - (topUIHight + downUIHight));
         gridWidth = gridHight;
 
-        float totalScreenWidth = gridWidth;
-        float totalScreenHight = gridHight;
-
         // Rows and columns are always equal, so dividing by row alone gives a square cell; 1020
         // over 4 rows gives 255 pixels.
-        float cellWidth = totalScreenWidth / row;
+        float cellWidth = gridWidth / row;
         float curGridWidth = cellWidth * row;
         float curGridHight= cellWidth * col;
 
@@ -108,8 +103,7 @@ public class BgGrid : MonoBehaviour
     /// </summary>
     int GetKeyByRowCol(int row, int col, int maxRow)
     {
-        int key = row * maxRow + col;
-        return key;
+        return row * maxRow + col;
     }
     void GetRowColByKey(out int row, out int col, int key,int maxRow)
     {
@@ -123,10 +117,7 @@ public class BgGrid : MonoBehaviour
     {
         RectTransform trans = cell.GetComponent<RectTransform>();
 
-        Vector2 pos =trans.anchoredPosition + new Vector2(curcellSize * 0.5f, -curcellSize * 0.5f);
-  
-
-        return pos;
+        return trans.anchoredPosition + new Vector2(curcellSize * 0.5f, -curcellSize * 0.5f);
     }
 
     void UpdateMoveCellPosInfoAnimition(MoveCell moveCell)
@@ -171,8 +162,7 @@ public class BgGrid : MonoBehaviour
         MoveCell cell = Instantiate(moveCellPrefab, transform);
         cell.Row = 0;
         cell.Col = 0;
-        float k = 1;
-        cell.SetContenSize(curcellSize * k, curcellSize * k);
+        cell.SetContenSize(curcellSize, curcellSize);
         return cell;
     }
 
@@ -264,8 +254,6 @@ public class BgGrid : MonoBehaviour
     /// </summary>
     public void Reseat()
     {
-        int i = bgGridCellArr.GetLength(0);
-        int j = bgGridCellArr.GetLength(1);
         while (0 < moveCellList.Count)
         {
             int index = moveCellList.Count - 1;
@@ -290,8 +278,7 @@ public class BgGrid : MonoBehaviour
 
     int GetHashSetKey(int row,int col)
     {
-        int k = row * gridCellRow + col;
-        return k;
+        return row * gridCellRow + col;
     }
 
     /// <summary>
@@ -385,7 +372,7 @@ public class BgGrid : MonoBehaviour
     /// </summary>
     RandInfo GetRandInfo(int passId)
     {
-        RandInfo info; info=new RandInfo();
+        RandInfo info = new RandInfo();
 
 
         info.passId = passId;
@@ -552,8 +539,6 @@ public class BgGrid : MonoBehaviour
         int passId = curRandInfo.passId;
         int seed = passId* passId + 3* passId + 100;
         Random.InitState(seed);
-        int row = gridCellRow;
-        int col = gridCellCol;
 
         RandInfo info = curRandInfo;
         //第一步：生成固定数量的目标位置
@@ -568,12 +553,10 @@ public class BgGrid : MonoBehaviour
             }
         }
 
-        int cnum = teampList.Count;
         //目标格
         for (int i = 0; i < info.signSize; i++)
         {
-            cnum = teampList.Count;
-            int index = Random.Range(0, cnum);
+            int index = Random.Range(0, teampList.Count);
             BgGridCell cell= teampList[index];
             cell.Sign = true;
             MoveCell moveCell = CreateMoveCell();
@@ -633,14 +616,10 @@ public class BgGrid : MonoBehaviour
     /// </summary>
     void Update()
     {
-        Vector2 pos =new Vector2(0,0);
-        int kTouchNum = Input.touchCount;
-        if (kTouchNum == 1&& Game.Instance.GameState== GameState.GameState_playUI &&!Game.Instance.BgHandelUI.IsShow())
+        if (Input.touchCount == 1&& Game.Instance.GameState== GameState.GameState_playUI &&!Game.Instance.BgHandelUI.IsShow())
         {
-            Touch kTouch = Input.GetTouch(0);
-
-            pos= kTouch.position;
-            HandelTouch(pos, kTouch.phase);
+            Touch touch = Input.GetTouch(0);
+            HandelTouch(touch.position, touch.phase);
         }
     }
 
@@ -714,10 +693,6 @@ public class BgGrid : MonoBehaviour
     /// <param name="dir"></param>
     void AIMoveCell(MoveCell cell, CellMoveDir dir)
     {
-        int row = cell.Row;
-        int col = cell.Col;
-
-
         List<MoveCell> list = new List<MoveCell>();
         GetMoveCellNearbyMoveCell(dir, cell, list);
         int c = list.Count;
@@ -749,12 +724,6 @@ public class BgGrid : MonoBehaviour
     /// <param name="dir"></param>
     void MoveCell(MoveCell cell, CellMoveDir dir)
     {
-        Sequence mySequence = DOTween.Sequence();
-
-        int row = cell.Row;
-        int col = cell.Col;
-
-       
         // Only the swiped piece spends a step; pushed pieces keep their counts.
         cell.Step--;
 
@@ -862,11 +831,7 @@ public class BgGrid : MonoBehaviour
                 int curRow = (int)localPos.y / (int)(curcellSize);
                 //转化 左下角  为  左上角
                 curRow = gridCellRow - curRow - 1;
-                int isTouchRow = curRow;
-                int isTouchCol = curCol;
-
-
-                touchMoveCell = GetMoveCell(isTouchRow, isTouchCol);
+                touchMoveCell = GetMoveCell(curRow, curCol);
 
                 if (touchMoveCell)
                 {
@@ -940,8 +905,6 @@ public class BgGrid : MonoBehaviour
                 }
                 else
                 {
-                    int row=touchMoveCell.Row;
-                    int col=touchMoveCell.Col;
                     UpdateMoveCellPosInfo(touchMoveCell);
                 }
 
@@ -1111,8 +1074,7 @@ public class BgGrid : MonoBehaviour
             {
                 return false;
             }
-            int rowT = row-0;
-            if (rowT <= c)
+            if (row <= c)
             {
                 return false;
             }
@@ -1135,8 +1097,7 @@ public class BgGrid : MonoBehaviour
             {
                 return false;
             }
-            int colT = col - 0;
-            if (colT <= c)
+            if (col <= c)
             {
                 return false;
             }

@@ -70,9 +70,7 @@ public static class GameData
 
     public static int GetSoundState()
     {
-        int state = 1;
-        state = PlayerPrefs.GetInt(GetSoundKey(), 1);
-        return state;
+        return PlayerPrefs.GetInt(GetSoundKey(), 1);
     }
     #endregion
 
@@ -85,9 +83,7 @@ public static class GameData
     }
     public static int GetCurIconId()
     {
-        int iconId = 0;
-        iconId = PlayerPrefs.GetInt(GetCurIconIdKey(), 0);
-        return iconId;
+        return PlayerPrefs.GetInt(GetCurIconIdKey(), 0);
     }
     public static void SetCurIconId(int iconid)
     {
@@ -101,8 +97,7 @@ public static class GameData
     }
     public static int GetBgCellIsUnLock(int iconId)
     {
-        int isUnlock = 0;
-        isUnlock = PlayerPrefs.GetInt(GetIconKey(iconId), 0);
+        int isUnlock = PlayerPrefs.GetInt(GetIconKey(iconId), 0);
         // Icons 0 and 1 count as unlocked whatever is stored.
         if (iconId == 0 || iconId == 1)
         {
@@ -141,9 +136,7 @@ public static class GameData
     /// </summary>
     public static int GetSavePassId(GameMode mode)
     {
-        int passId = 1;
-        passId = PlayerPrefs.GetInt(GetDataKey(mode), 1);
-        return passId;
+        return PlayerPrefs.GetInt(GetDataKey(mode), 1);
     }
     /// <summary>
     /// Saves only when the level is higher than the stored one and within the mode's total; returns

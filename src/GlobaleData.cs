@@ -76,15 +76,13 @@ public static class GlobaleData
         string s = string.Format("bg/{0}", iconId);
         if (iconId == -1)
         {
-            s = string.Format("bg/default");
+            s = "bg/default";
         }
 
 
 
         // Returns null when no sprite exists at the path.
-        Object obj = Resources.Load(s, typeof(Sprite)) as Sprite;
-        Sprite sp = obj as Sprite;
-        return sp;
+        return Resources.Load(s, typeof(Sprite)) as Sprite;
     }
 
 }

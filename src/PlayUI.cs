@@ -72,8 +72,7 @@ public class PlayUI : MonoBehaviour, IUIManager
         }
         else
         {
-            Sprite sp = Resources.Load<Sprite>("newui/sound");
-            soundbtn.image.sprite = sp;
+            soundbtn.image.sprite = Resources.Load<Sprite>("newui/sound");
             MusicManager.Instance.IsPlaySound = false;
         }
     }
@@ -129,11 +128,10 @@ public class PlayUI : MonoBehaviour, IUIManager
     }
 
     /// <summary>
-    /// Redraws the level passed in with step numbers shown; curId is not used.
+    /// Redraws the level passed in with step numbers shown.
     /// </summary>
     public void GetAnswerList(int passid)
     {
-        int curId = Game.Instance.PassId;
         ResetPlay(passid, true);
     }
 

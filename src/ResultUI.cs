@@ -29,7 +29,7 @@ public class ResultUI : MonoBehaviour, IUIManager
 
         // The next button appears only once the next level has been opened, e.g. PassId 7 needs a
         // saved id of at least 8.
-        int saveId = (int)GameData.GetSavePassId(Game.Instance.GameMode);
+        int saveId = GameData.GetSavePassId(Game.Instance.GameMode);
         int nextID = Game.Instance.PassId + 1;
         if (nextID <= saveId)
         {

@@ -54,7 +54,7 @@ public class SelPassUI : MonoBehaviour, IUIManager
     {
         GameMode mode = Game.Instance.GameMode;
         int passSize = GlobaleData.GetTotalPassSize(mode);
-        int savePassId = (int)GameData.GetSavePassId(mode);
+        int savePassId = GameData.GetSavePassId(mode);
         int curId = 1;
 
         foreach (PassCell cell in cellList)
