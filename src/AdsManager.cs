@@ -40,8 +40,8 @@ public class AdsManager : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        // The three rewarded slots share one ad type and differ only by position id, so PalyAds
-        // tells them apart by its temp argument.
+        // The three rewarded slots share one ad type and differ only by position id, so PlayAds
+        // tells them apart by its slot argument.
         csjfullScreenVideoAd = new AdsCellInfo(
             AdsType.AdsType_csj_fullScreenVideoAd,
             Constants.csj_fullScreenVideoAd
@@ -89,7 +89,7 @@ public class AdsManager : MonoBehaviour
         sequence.AppendInterval(1.5f);
         sequence.AppendCallback(() =>
         {
-            Game.Instance.BgHandelUI.UnLockBgIcon();
+            Game.Instance.BgHandleUI.UnLockBgIcon();
         });
 
         Debug.Log("观看完毕解锁背景视频");
@@ -114,10 +114,10 @@ public class AdsManager : MonoBehaviour
     }
 
     /// <summary>
-    /// For rewarded video, temp 0, 1 and 2 select the level-pass, background-unlock and answer
-    /// slots; any other temp, or AdsType_none, plays nothing.
+    /// For rewarded video, slot 0, 1 and 2 select the level-pass, background-unlock and answer
+    /// slots; any other slot, or AdsType_none, plays nothing.
     /// </summary>
-    public void PalyAds(AdsType type, int temp = 0)
+    public void PlayAds(AdsType type, int slot = 0)
     {
         if (type == AdsType.AdsType_none)
         {
@@ -127,15 +127,15 @@ public class AdsManager : MonoBehaviour
         {
             csjfullScreenVideoAd.Play();
         }
-        else if (type == AdsType.AdsType_csj_RewardVideo && temp == 0)
+        else if (type == AdsType.AdsType_csj_RewardVideo && slot == 0)
         {
             csjRewardVideo.Play();
         }
-        else if (type == AdsType.AdsType_csj_RewardVideo && temp == 1)
+        else if (type == AdsType.AdsType_csj_RewardVideo && slot == 1)
         {
             csjRewardVideo2.Play();
         }
-        else if (type == AdsType.AdsType_csj_RewardVideo && temp == 2)
+        else if (type == AdsType.AdsType_csj_RewardVideo && slot == 2)
         {
             csjRewardVideo3.Play();
         }

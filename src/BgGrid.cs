@@ -28,7 +28,7 @@ public class BgGrid : MonoBehaviour
     Vector2 touchBeginPos = Vector2.zero;
     MoveCell touchMoveCell;
     CellMoveDir curMoveDir = CellMoveDir.NULL;
-    bool isGeneralPassInfo;
+    bool isGeneratedPassInfo;
     RandInfo curRandInfo;
 
     [SerializeField]
@@ -40,18 +40,18 @@ public class BgGrid : MonoBehaviour
     public void Init()
     {
         curRandInfo = GetRandInfo(1);
-        GeneralGridInfo();
+        GenerateGridInfo();
     }
 
 
-    private void GeneralGridInfo()
+    private void GenerateGridInfo()
     {
         float curScale = canvas.transform.localScale.x;
 
         // Space kept free for the top and bottom UI, given in canvas units and scaled into screen
         // pixels.
-        float topUIHight = 400 * curScale;
-        float downUIHight = 250 * curScale;
+        float topUIHeight = 400 * curScale;
+        float downUIHeight = 250 * curScale;
 
 
         gridCellRow = curRandInfo.maxRow;
@@ -61,32 +61,32 @@ public class BgGrid : MonoBehaviour
         int col = gridCellCol;
        
         int widthScreen = Screen.width;
-        int hightScreern = Screen.height;
+        int heightScreen = Screen.height;
 
         int padding = 30;
         float gridWidth = widthScreen - padding * 2;
         // The grid is square and takes the smaller of the padded screen width and the height left
         // between the UI bars; for example a 1080 by 1920 screen at scale 1 gives min(1020, 1270)
         // = 1020.
-        float gridHight = Mathf.Min(gridWidth,hightScreern - (topUIHight + downUIHight));
-        gridWidth = gridHight;
+        float gridHeight = Mathf.Min(gridWidth,heightScreen - (topUIHeight + downUIHeight));
+        gridWidth = gridHeight;
 
         // Rows and columns are always equal, so dividing by row alone gives a square cell; 1020
         // over 4 rows gives 255 pixels.
         float cellWidth = gridWidth / row;
         float curGridWidth = cellWidth * row;
-        float curGridHight= cellWidth * col;
+        float curGridHeight= cellWidth * col;
 
         // Start position is the grid's top-left corner, relative to the grid centre.
         float startX = -(curGridWidth) * 0.5f;
-        float startY = (curGridHight) * 0.5f;
+        float startY = (curGridHeight) * 0.5f;
 
 
         curcellSize = cellWidth;
         curGridLocalStartPos = new Vector2(startX, startY);
-        // The same corner in screen pixels, with the grid centred on screen; HandelTouch relies on
+        // The same corner in screen pixels, with the grid centred on screen; HandleTouch relies on
         // this for hit testing.
-        curGridScreenStartPos = new Vector2(widthScreen * 0.5f + startX, hightScreern * 0.5f + startY);
+        curGridScreenStartPos = new Vector2(widthScreen * 0.5f + startX, heightScreen * 0.5f + startY);
 
         // Undoes the canvas scale so that the sizes, which were computed in screen pixels, draw at
         // pixel size.
@@ -120,7 +120,7 @@ public class BgGrid : MonoBehaviour
         return trans.anchoredPosition + new Vector2(curcellSize * 0.5f, -curcellSize * 0.5f);
     }
 
-    void UpdateMoveCellPosInfoAnimition(MoveCell moveCell)
+    void UpdateMoveCellPosInfoAnimation(MoveCell moveCell)
     {
         if (moveCell)
         {
@@ -162,7 +162,7 @@ public class BgGrid : MonoBehaviour
         MoveCell cell = Instantiate(moveCellPrefab, transform);
         cell.Row = 0;
         cell.Col = 0;
-        cell.SetContenSize(curcellSize, curcellSize);
+        cell.SetContentSize(curcellSize, curcellSize);
         return cell;
     }
 
@@ -214,7 +214,7 @@ public class BgGrid : MonoBehaviour
         cell.Row = row;
         cell.Col = col;
         cell.Reset();
-        cell.SetContenSize(gridSize, gridSize);
+        cell.SetContentSize(gridSize, gridSize);
         cell.IsUse = true;
         RectTransform trans = cell.GetComponent<RectTransform>();
 
@@ -250,9 +250,9 @@ public class BgGrid : MonoBehaviour
 
     /// <summary>
     /// Destroys every piece and returns every grid cell to the pool; this must run before
-    /// GeneralGridInfo so that the new level can reuse those cells.
+    /// GenerateGridInfo so that the new level can reuse those cells.
     /// </summary>
-    public void Reseat()
+    public void ResetGrid()
     {
         while (0 < moveCellList.Count)
         {
@@ -282,16 +282,16 @@ public class BgGrid : MonoBehaviour
     }
 
     /// <summary>
-    /// Resetting has to come before GetRandInfo and the rebuild, because Reseat iterates the old
+    /// Resetting has to come before GetRandInfo and the rebuild, because ResetGrid iterates the old
     /// array sizes.
     /// </summary>
     public void UpdateMapInfo(int passId,bool isShowStep)
     {
-        Reseat();
+        ResetGrid();
 
         curRandInfo = GetRandInfo(passId);
 
-        GeneralGridInfo();
+        GenerateGridInfo();
 
         AnimationShow();
 
@@ -543,21 +543,21 @@ public class BgGrid : MonoBehaviour
         RandInfo info = curRandInfo;
         //第一步：生成固定数量的目标位置
         //生成  
-        List<BgGridCell> teampList = new List<BgGridCell>();
+        List<BgGridCell> freeCellList = new List<BgGridCell>();
         for (int i = 0; i < info.maxRow; i++)
         {
             for (int j= 0; j < info.maxCol; j++)
             {
                 BgGridCell cell = bgGridCellArr[i, j];
-                teampList.Add(cell);
+                freeCellList.Add(cell);
             }
         }
 
         //目标格
         for (int i = 0; i < info.signSize; i++)
         {
-            int index = Random.Range(0, teampList.Count);
-            BgGridCell cell= teampList[index];
+            int index = Random.Range(0, freeCellList.Count);
+            BgGridCell cell= freeCellList[index];
             cell.Sign = true;
             MoveCell moveCell = CreateMoveCell();
             moveCell.Row = cell.Row;
@@ -565,7 +565,7 @@ public class BgGrid : MonoBehaviour
             UpdateMoveCellPosInfo(moveCell);
             moveCell.Step = 0;
             moveCellList.Add(moveCell);
-            teampList.RemoveAt(index);
+            freeCellList.RemoveAt(index);
 
         }
 
@@ -616,10 +616,10 @@ public class BgGrid : MonoBehaviour
     /// </summary>
     void Update()
     {
-        if (Input.touchCount == 1&& Game.Instance.GameState== GameState.GameState_playUI &&!Game.Instance.BgHandelUI.IsShow())
+        if (Input.touchCount == 1&& Game.Instance.GameState== GameState.GameState_playUI &&!Game.Instance.BgHandleUI.IsShow())
         {
             Touch touch = Input.GetTouch(0);
-            HandelTouch(touch.position, touch.phase);
+            HandleTouch(touch.position, touch.phase);
         }
     }
 
@@ -735,10 +735,10 @@ public class BgGrid : MonoBehaviour
         {
             MoveCell mcell = list[i];
             ChangeMoveCellRowCol(mcell, dir);
-            UpdateMoveCellPosInfoAnimition(mcell);
+            UpdateMoveCellPosInfoAnimation(mcell);
         }
         ChangeMoveCellRowCol(cell, dir);
-        UpdateMoveCellPosInfoAnimition(cell);
+        UpdateMoveCellPosInfoAnimation(cell);
 
 
     }
@@ -797,7 +797,7 @@ public class BgGrid : MonoBehaviour
         }
     }
 
-    void HandelTouch(Vector2 touchPos, TouchPhase phase)
+    void HandleTouch(Vector2 touchPos, TouchPhase phase)
     {
         int w = Screen.width;
         int h = Screen.height;

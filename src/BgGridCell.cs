@@ -15,7 +15,7 @@ public class BgGridCell : MonoBehaviour
     /// <summary>
     /// The target icon is drawn at 90% of the cell size so that the cell edge stays visible.
     /// </summary>
-    public void SetContenSize(float w, float h)
+    public void SetContentSize(float w, float h)
     {
 
         Vector2 size = new Vector2(w, h);
@@ -66,7 +66,7 @@ public class BgGridCell : MonoBehaviour
         Sign = false;
     }
 
-    public bool IsFihish()
+    public bool IsFinish()
     {
         return false;
     }

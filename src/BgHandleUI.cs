@@ -97,7 +97,7 @@ public class BgHandleUI : MonoBehaviour, IUIManager
         {
             curClickIconId = cell.iconId;
 
-            AdsManager.Instance.PalyAds(AdsType.AdsType_csj_RewardVideo, 1);
+            AdsManager.Instance.PlayAds(AdsType.AdsType_csj_RewardVideo, 1);
         }
         else {
             GameData.SetCurIconId(cell.iconId);

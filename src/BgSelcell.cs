@@ -24,7 +24,7 @@ public class BgSelcell : MonoBehaviour
         selImg = transform.Find("sel").GetComponent<Image>();
     }
 
-    public void SetIsunLock(bool b)
+    public void SetIsUnLock(bool b)
     {
         isUnLock = b;
     }
@@ -64,7 +64,7 @@ public class BgSelcell : MonoBehaviour
 
     public void CellTouchEvent()
     {
-        Game.Instance.BgHandelUI.SelBgCellEvent(this);
+        Game.Instance.BgHandleUI.SelBgCellEvent(this);
 
     }
 

@@ -38,7 +38,7 @@ public class Game : MonoBehaviour
     public SelPassUI SelPassUI { get => selPassUI; }
     public ResultUI ResultUI { get => resultUI; }
     public HelpUI HelpUI { get => helpUI; }
-    public BgHandleUI BgHandelUI { get => bgHandelUI; }
+    public BgHandleUI BgHandleUI { get => bgHandelUI; }
 
     /// <summary>
     /// All panels are initialised here, before any Start, so their Show/Hide calls in Start already
@@ -56,7 +56,7 @@ public class Game : MonoBehaviour
         this.ResultUI.Init();
         HelpUI.Init();
 
-        BgHandelUI.Init();
+        BgHandleUI.Init();
     }
     void Start()
     {
@@ -69,7 +69,7 @@ public class Game : MonoBehaviour
 
     public void RewardEvent()
     {
-        AdsManager.Instance.PalyAds(AdsType.AdsType_csj_RewardVideo, 2);
+        AdsManager.Instance.PlayAds(AdsType.AdsType_csj_RewardVideo, 2);
     }
 
     public void GamesUrl()
@@ -106,7 +106,7 @@ public class Game : MonoBehaviour
                 this.PlayUI.Hide();
                 this.ResultUI.Hide();
                 this.HelpUI.Hide();
-                BgHandelUI.Hide();
+                BgHandleUI.Hide();
                 break;
 
             case GameState.GameState_selPassUI:
@@ -116,7 +116,7 @@ public class Game : MonoBehaviour
                 this.PlayUI.Hide();
                 this.ResultUI.Hide();
                 this.HelpUI.Hide();
-                BgHandelUI.Hide();
+                BgHandleUI.Hide();
                 this.SelPassUI.UpdateScrollCells(this.isChangePassPos);
                 // The scroll jump happens only once per BeginGame, because the flag is cleared
                 // after use.
@@ -145,7 +145,7 @@ public class Game : MonoBehaviour
                 this.PlayUI.Show();
                 this.ResultUI.Hide();
                 this.HelpUI.Hide();
-                this.BgHandelUI.Hide();
+                this.BgHandleUI.Hide();
                 break;
             // PlayUI is not hidden in this state, so the result panel is shown over the board.
             case GameState.GameState_resultUI:
@@ -156,7 +156,7 @@ public class Game : MonoBehaviour
                 this.SelPassUI.Hide();
                 this.ResultUI.Show();
                 this.HelpUI.Hide();
-                this.BgHandelUI.Hide();
+                this.BgHandleUI.Hide();
 
                 break;
         }

@@ -29,7 +29,7 @@ public class MoveCell : MonoBehaviour
 
 
 
-    public void SetContenSize(float w, float h)
+    public void SetContentSize(float w, float h)
     {
         Vector2 size = new Vector2(w, h);
         gameObject.GetComponent<RectTransform>().sizeDelta = size;

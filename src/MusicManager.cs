@@ -6,7 +6,7 @@ public class MusicManager : MonoBehaviour
 
     AudioSource cellSource;
     AudioSource btnSource;
-    AudioSource bgmSourcel;
+    AudioSource bgmSource;
 
 
     bool isPlaySound = true;
@@ -23,7 +23,7 @@ public class MusicManager : MonoBehaviour
             {
                 cellSource.Stop();
                 btnSource.Stop();
-                bgmSourcel.Stop();
+                bgmSource.Stop();
             }
             else
             {
@@ -39,8 +39,8 @@ public class MusicManager : MonoBehaviour
         Instance = this;
         cellSource = this.gameObject.AddComponent<AudioSource>();
         btnSource = this.gameObject.AddComponent<AudioSource>();
-        bgmSourcel = this.gameObject.AddComponent<AudioSource>();
-        bgmSourcel.loop = true;
+        bgmSource = this.gameObject.AddComponent<AudioSource>();
+        bgmSource.loop = true;
     }
 
 
@@ -68,11 +68,11 @@ public class MusicManager : MonoBehaviour
             case SoundType.SoundType_bgm:
 
                 // The isPlaying check keeps repeated calls from restarting the music track.
-                if (bgmSourcel.isPlaying == false)
+                if (bgmSource.isPlaying == false)
                 {
                     AudioClip clip1 = Resources.Load<AudioClip>("sound/bgm_1");
-                    bgmSourcel.clip = clip1;
-                    bgmSourcel.Play();
+                    bgmSource.clip = clip1;
+                    bgmSource.Play();
                 }
                 break;
 

@@ -39,7 +39,7 @@ public class PlayUI : MonoBehaviour, IUIManager
         }
 
         UpdateBgIcon();
-        UdpateSoundState();
+        UpdateSoundState();
         return;
     }
 
@@ -57,10 +57,10 @@ public class PlayUI : MonoBehaviour, IUIManager
         {
             GameData.SetSoundState(0);
         }
-        UdpateSoundState();
+        UpdateSoundState();
     }
 
-    void UdpateSoundState()
+    void UpdateSoundState()
     {
         int state = GameData.GetSoundState();
 

@@ -67,9 +67,9 @@ public class ResultUI : MonoBehaviour, IUIManager
     bool UpdateExternState()
     {
         int passId = Game.Instance.PassId;
-        int test = 15;
+        int firstExternPassId = 15;
         // Triggers on levels 15, 25, 35 and so on, within the under-100 branch of NextClick.
-        if (test <= passId && (passId - test) % 10 == 0)
+        if (firstExternPassId <= passId && (passId - firstExternPassId) % 10 == 0)
         {
             isHaveShow = true;
             externObj.SetActive(true);
@@ -104,7 +104,7 @@ public class ResultUI : MonoBehaviour, IUIManager
             {
                 if (passId % 5 == 0)
                 {
-                    AdsManager.Instance.PalyAds(AdsType.AdsType_csj_fullScreenVideoAd, 0);
+                    AdsManager.Instance.PlayAds(AdsType.AdsType_csj_fullScreenVideoAd, 0);
                 }
                 Game.Instance.GotoNextPlayUI();
             }
@@ -133,7 +133,7 @@ public class ResultUI : MonoBehaviour, IUIManager
         {
             if (8 <= passId && passId % 5 == 0)
             {
-                AdsManager.Instance.PalyAds(AdsType.AdsType_csj_fullScreenVideoAd, 0);
+                AdsManager.Instance.PlayAds(AdsType.AdsType_csj_fullScreenVideoAd, 0);
                 Game.Instance.GotoNextPlayUI();
 
             }
@@ -160,7 +160,7 @@ public class ResultUI : MonoBehaviour, IUIManager
 
     public void OnAdsEvent()
     {
-        AdsManager.Instance.PalyAds(AdsType.AdsType_csj_RewardVideo, 0);
+        AdsManager.Instance.PlayAds(AdsType.AdsType_csj_RewardVideo, 0);
         
         var seq = DOTween.Sequence();
         seq.AppendInterval(1.5f);

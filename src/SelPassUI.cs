@@ -96,7 +96,7 @@ public class SelPassUI : MonoBehaviour, IUIManager
 
     Vector3 GetPosByPassId(int passId)
     {
-        float k = Screen.height;
+        float screenHeight = Screen.height;
 
         Vector3 pos = Vector3.zero;
 
@@ -113,15 +113,15 @@ public class SelPassUI : MonoBehaviour, IUIManager
         // Example: passId 9 gives row 2, so y = 180·2.5 + 200 = 650, minus half the screen height.
         float y = (int)(cellSize.y * (yIndex + 0.5f)) + yIndex * ySpace;
 
-        y -= k * 0.5f;
+        y -= screenHeight * 0.5f;
 
         y = Mathf.Max(y,0);
 
 
         RectTransform rect = scrollRect.content.GetComponent<RectTransform>();
-        Vector2 pos1 = rect.anchoredPosition;
-        pos1.y = y;
-        rect.anchoredPosition = pos1;
+        Vector2 contentPos = rect.anchoredPosition;
+        contentPos.y = y;
+        rect.anchoredPosition = contentPos;
         // Returns Vector3.zero; its only effect is moving the scroll content.
         return pos;
     }
