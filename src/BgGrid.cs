@@ -925,8 +925,7 @@ public class BgGrid : MonoBehaviour
         RectTransform trans = moveCell.GetComponent<RectTransform>();
         Vector2 v1 = GetCellCenterPos(moveCell.Row, moveCell.Col);
         Vector2 v2 = trans.anchoredPosition;
-        float distance = Vector2.Distance(v1, v2);
-        return distance;
+        return Vector2.Distance(v1, v2);
     }
 
     /// <summary>
@@ -1050,11 +1049,9 @@ public class BgGrid : MonoBehaviour
         //1.是否  为0步 
         int row = cell.Row;
         int col = cell.Col;
-        int step = 0;
         if (!isAI)
         {
-            step = cell.Step;
-            if (step == 0)
+            if (cell.Step == 0)
             {
                 return false;
             }

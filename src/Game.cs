@@ -126,8 +126,7 @@ public class Game : MonoBehaviour
             case GameState.GameState_playUI:
                 AdsManager.Instance.Ready();
                 // Levels 1 to 5 hide the background button, later ones show it.
-                int max = 5;
-                if (PassId <= max)
+                if (PassId <= 5)
                 {
                     rewardBtn.gameObject.SetActive(false);
                     selBgCellbtn.gameObject.SetActive(false);
